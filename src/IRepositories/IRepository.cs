@@ -1,0 +1,6 @@
+namespace Sellerix.UserRetention.DAL.Repository.IRepositories
+{
+    public interface IRepository
+    {
+    }
+}
