@@ -1,6 +1,6 @@
 using Sellerix.UserRetention.DAL.Repository.IRepositories;
+using Sellerix.UserRetention.DAL.Repository.Repositories;
 using Microsoft.EntityFrameworkCore;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -10,17 +10,17 @@ namespace Sellerix.UserRetention.DAL.Repository
     public class RepositoryLibrary : IRepositoryLibrary
     {
         private readonly RepositoryContext context;
-        private readonly Dictionary<Type, IRepository> repositories;
+        private readonly IRepository[] repositories;
 
         public RepositoryLibrary(DbContextOptions<RepositoryContext> options)
         {
             context = new RepositoryContext(options);
-            repositories = new Dictionary<Type, IRepository>();
+            repositories = new IRepository[] { new UserRepository(context) };
         }
 
         public T Get<T>() where T : IRepository
         {
-            return (T)repositories[typeof(T)];
+            return repositories.OfType<T>().Single();
         }
 
         public void SaveChanges()
@@ -48,7 +48,6 @@ namespace Sellerix.UserRetention.DAL.Repository
                 parameter.Value = entry.Value;
                 return parameter;
             });
-            // Braces are doubled so that the SQL runs as given, not as a format string.
             return context.Database.ExecuteSqlRaw(sql.Replace("{", "{{").Replace("}", "}}"), values);
         }
 
