@@ -15,7 +15,7 @@ namespace Sellerix.UserRetention.DAL.Repository
         public RepositoryLibrary(DbContextOptions<RepositoryContext> options)
         {
             context = new RepositoryContext(options);
-            repositories = new IRepository[] { new UserRepository(context) };
+            repositories = new IRepository[] { new UserRepository(context), new RetentionRepository(context) };
         }
 
         public T Get<T>() where T : IRepository

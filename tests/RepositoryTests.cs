@@ -88,4 +88,21 @@ namespace Sellerix.UserRetention.DAL.Repository.Tests
             Assert.Empty(Users.Query());
         }
     }
+
+    public class RetentionRepositoryTests : DatabaseTest
+    {
+        [Fact]
+        public void RowsAreFoundUpdatedAndRemovedByDateAndNumber()
+        {
+            var retentions = Library.Get<IRetentionRepository>();
+            retentions.Create(1, 2, 5);
+            retentions.Create(1, 3, 7);
+            Library.SaveChanges();
+            Assert.Equal(5, retentions.CreateOrUpdate(1, 2).Count);
+            retentions.CreateOrUpdate(1, 3, 9);
+            retentions.Remove(1, 2);
+            Library.SaveChanges();
+            Assert.Equal(9, retentions.Query().Single().Count);
+        }
+    }
 }
